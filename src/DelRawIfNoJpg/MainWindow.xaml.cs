@@ -49,7 +49,7 @@ namespace DelOrfIfNoJpg {
       }
 
       private void InitExtentions(string sInit) {
-         if (sInit == null || sInit.Length < 0) {
+         if (sInit == null || sInit.Length <= 0) {
             sInit = DEF_Ext;
          }
          this.m_oExtentions    = new Extentions(sInit);

@@ -45,5 +45,16 @@ namespace DelOrfIfNoJpg {
             Assert.False(oExt.Valid());
         }   //NotValidWithoutActiveExtention
 
+        [Fact]
+        public void CloneKeepsItsStateWhenOriginalIsEdited() {
+            Extentions oExt = new Extentions("orf,1,xmp,0");
+            Extentions oSave = oExt.Clone();
+            oExt.ClickOnExtention(0);
+            oExt.ClickOnExtention(1);
+            oExt.Add(new OneExtention("cr2", true));
+            oExt.Del(0);
+            Assert.Equal("orf,1,xmp,0", oSave.GetSaveString());
+        }   //CloneKeepsItsStateWhenOriginalIsEdited
+
     }   //Class ExtentionsTests
 }   // namespace

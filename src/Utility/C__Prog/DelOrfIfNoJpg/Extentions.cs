@@ -55,7 +55,7 @@ namespace DelOrfIfNoJpg {
         internal Extentions Clone() {
             Extentions oRet = new Extentions(); // creates emty list
             for(int i = 0;i < m_oList.Count;i++)    // populate list
-                oRet.m_oList.Add(m_oList[i]);
+                oRet.m_oList.Add(new OneExtention(m_oList[i].sExt, m_oList[i].bActive));
             for(int i = 0;i < m_oActiveList.Count;i++) 
                 oRet.m_oActiveList.Add(m_oActiveList[i]);
             oRet.m_sActiveExtentions = m_sActiveExtentions;
