@@ -14,6 +14,8 @@ namespace DelOrfIfNoJpg {
             Assert.Equal(1, oExt.CountActive);
             Assert.Equal("orf", oExt.GetActive(0).sExt);
             Assert.Equal("orf,1,xmp,0", oExt.GetSaveString());
+            // a one-letter extention must not be read as an active flag
+            Assert.Equal("orf,1,x,1", new Extentions("orf,1,x,1").GetSaveString());
         }   //SavedStringGivesListAndBack
 
         [Fact]
@@ -48,7 +50,10 @@ namespace DelOrfIfNoJpg {
         [Fact]
         public void CloneKeepsItsStateWhenOriginalIsEdited() {
             Extentions oExt = new Extentions("orf,1,xmp,0");
+            oExt.GetActive(0).nFound = 3;
             Extentions oSave = oExt.Clone();
+            oSave.ClearCounters(); // the scan of the clone leaves the original alone
+            Assert.Equal(3, oExt.GetActive(0).nFound);
             oExt.ClickOnExtention(0);
             oExt.ClickOnExtention(1);
             oExt.Add(new OneExtention("cr2", true));

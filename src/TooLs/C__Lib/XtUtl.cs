@@ -115,7 +115,7 @@ namespace xt.utl {
             // systemdefined cultureInfo if not yet
             if(m_oCultureInfo == null)
                 m_oCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
-            sRet = DateTime.UtcNow.ToString("G",m_oCultureInfo);
+            sRet = DateTime.UtcNow.ToString("dd.MM.yyyy",m_oCultureInfo);
             return(sRet.Substring(0,2) + "_" + sRet.Substring(3,2) + "_" + sRet.Substring(6,4));
         } //GetDate8
   

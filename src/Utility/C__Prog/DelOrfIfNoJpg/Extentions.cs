@@ -19,7 +19,7 @@ namespace DelOrfIfNoJpg {
             // if string not null and len > 0: decode 
             OneExtention oExt;
             string [] arrStr = sStr.Split(',');
-            for(int i = 0;i+1 < arrStr.Length;i++) {
+            for(int i = 0;i+1 < arrStr.Length;i += 2) {
                 oExt = OneExtention.Factory(arrStr[i],arrStr[i+1]); // use factory, because we have 2 diff. strings
                 if(oExt != null)
                     Add(oExt);
@@ -57,7 +57,7 @@ namespace DelOrfIfNoJpg {
             for(int i = 0;i < m_oList.Count;i++)    // populate list
                 oRet.m_oList.Add(new OneExtention(m_oList[i].sExt, m_oList[i].bActive));
             for(int i = 0;i < m_oActiveList.Count;i++) 
-                oRet.m_oActiveList.Add(m_oActiveList[i]);
+                oRet.m_oActiveList.Add(new OneExtention(m_oActiveList[i].sExt, m_oActiveList[i].bActive));
             oRet.m_sActiveExtentions = m_sActiveExtentions;
             return(oRet);
         }   //Clone

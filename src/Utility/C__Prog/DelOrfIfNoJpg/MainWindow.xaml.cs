@@ -29,6 +29,7 @@ namespace DelOrfIfNoJpg {
         internal UiListExtention(MainWindow oParent,Grid oGrid,Extentions oExtentions) {
             m_oParent       = oParent;
             m_oGrid         = oGrid;
+            m_nGridInitSize = oGrid.Children.Count;
             m_oExtentions   = oExtentions;
         }   //constructor
     
