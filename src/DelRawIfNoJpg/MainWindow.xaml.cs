@@ -63,10 +63,8 @@ namespace DelOrfIfNoJpg {
       }
 
       private void ResizeWindow(object sender, SizeChangedEventArgs e) {
-         double d1      = e.NewSize.Width;
-         double d2      = e.NewSize.Height;
-         var    nNewSizeX = (int)(d1 + 0.5);
-         var    nNewSizeY = (int)(d2 + 0.5);
+         var    nNewSizeX = (int)(e.NewSize.Width + 0.5);
+         var    nNewSizeY = (int)(e.NewSize.Height + 0.5);
          if (this.m_nWinSizeX == nNewSizeX && this.m_nWinSizeY == nNewSizeY) {
             return;
          }
@@ -367,11 +365,6 @@ namespace DelOrfIfNoJpg {
             this.m_nShowJpgFound += 100;
             await this.ShowPleaseWaitMoreInfoAsync("dirs: " + this.m_nDirsFound + " jpg: " + this.m_nJpgFound);
          }
-         var sBaseFNameJpg = "";
-         if (asJpgs.Length > 0) {
-            sBaseFNameJpg = this.GetFNameLcWithoutPathAndExt(asJpgs[0]);
-         }
-         sBaseFNameJpg = sBaseFNameJpg ?? "";
          for (int i1 = 0; i1 < nJpg; i1++) {
             oHT.Add(this.GetFNameLcWithoutPathAndExt(asJpgs[i1]), "x");
          }
@@ -418,11 +411,11 @@ namespace DelOrfIfNoJpg {
 
       private string GetFNameLcWithoutPathAndExt(string s) {
          s = this.GetFNameWithoutPath(s).ToLower();
-         var n1 = s.LastIndexOf(".");
-         if (n1 < 0) {
+         var nPos = s.LastIndexOf(".");
+         if (nPos < 0) {
             return s;
          }
-         return s.Substring(0, n1);
+         return s.Substring(0, nPos);
       }
 
       private string GetFNameWithoutPath(string s) {
@@ -430,9 +423,9 @@ namespace DelOrfIfNoJpg {
             return s;
          }
 
-         var n1 = s.LastIndexOf(@"\");
-         if (n1 >= 0) {
-            s = s.Substring(n1 + 1);
+         var nPos = s.LastIndexOf(@"\");
+         if (nPos >= 0) {
+            s = s.Substring(nPos + 1);
          }
          return s;
       }
@@ -463,14 +456,14 @@ namespace DelOrfIfNoJpg {
             this.m_oMsg.Init(ProgVars.sInfo_NoOrfsWithoutJpgFound);
             return;
          }
-         foreach (var sS1 in this.m_asOrfs4Del) {
+         foreach (var sFile in this.m_asOrfs4Del) {
             if (bDel) {
-               this.m_oMsg.Println(" delete: " + sS1);
-               this.deleteFile(sS1);
+               this.m_oMsg.Println(" delete: " + sFile);
+               this.deleteFile(sFile);
             } else {
-               var sS2 = sS1 + ".del";
-               this.m_oMsg.Println(" rename: " + sS1 + " to: " + this.GetFNameWithoutPath(sS2));
-               File.Move(sS1, sS2);
+               var sFileDel = sFile + ".del";
+               this.m_oMsg.Println(" rename: " + sFile + " to: " + this.GetFNameWithoutPath(sFileDel));
+               File.Move(sFile, sFileDel);
             }
          }
          this.m_asOrfs4Del.Clear();
