@@ -177,9 +177,9 @@ namespace DelOrfIfNoJpg {
         private void CreateUiElements(UiListExtention oParent, Grid oGrid, int nRow) {
             // create this fields
             oRowBackground  = new Grid()      { HorizontalAlignment = HorizontalAlignment.Stretch,  Background = DEF_Color_Transparent,Tag=(nRow-1)  };
-            Grid.SetRow(oRowBackground,nRow);Grid.SetColumn(oRowBackground,0);Grid.SetColumnSpan(oRowBackground,3);
+            Grid.SetRow(oRowBackground,nRow);Grid.SetColumn(oRowBackground,0);Grid.SetColumnSpan(oRowBackground,DEF_NrColm);
             oRowFourground  = new ListView()  { HorizontalAlignment = HorizontalAlignment.Stretch,  Background = DEF_Color_Transparent,Tag=(nRow-1)  };
-            Grid.SetRow(oRowFourground,nRow);Grid.SetColumn(oRowFourground,0);Grid.SetColumnSpan(oRowFourground,3);
+            Grid.SetRow(oRowFourground,nRow);Grid.SetColumn(oRowFourground,0);Grid.SetColumnSpan(oRowFourground,DEF_NrColm);
             
             oCbExtention    = new CheckBox()  { VerticalAlignment = VerticalAlignment.Center
                                               }; 
@@ -213,10 +213,10 @@ namespace DelOrfIfNoJpg {
 
         internal static void RmFromGrid(Grid oGrid) {
             int nChildCount = oGrid.Children.Count;
-            int nJob        = nChildCount - DEF_NrFields;
-            if(nJob < 0) // illegal args
+            int nIndFirst   = nChildCount - DEF_NrFields;
+            if(nIndFirst < 0) // illegal args
                 return;
-            for(int i = nChildCount-1; i >= nJob; i--) {
+            for(int i = nChildCount-1; i >= nIndFirst; i--) {
                 oGrid.Children.RemoveAt(i);
             }
         }   // RmFromGrid
